@@ -22,7 +22,7 @@ public class CloseUpCameraController : MonoBehaviour {
 	
 	void Update() {		
 		// planets                                                      fighters
-		if (GameData.State == GameData.GameState.Game && (starshipEngine && !starshipEngine.enabled || !starshipEngine)) {
+		if (GameData.State == GameData.GameState.Running && (starshipEngine && !starshipEngine.enabled || !starshipEngine)) {
 			// for fighters (in movement) and planets (interpolating between channels)
 			switchChannel = true;
 			if (nextTarget) {

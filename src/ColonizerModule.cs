@@ -18,7 +18,7 @@ public class ColonizerModule : MonoBehaviour {
 	}
 	
 	private void CheckUpdate() {
-		if (GameData.State == GameData.GameState.Game) {	
+		if (GameData.State == GameData.GameState.Running) {	
 			// ship not moving and in a planet?
 			if (!engine.enabled && engine.InOrbit != null) {
 				Planet p = engine.InOrbit;

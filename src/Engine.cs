@@ -67,7 +67,7 @@ public class Engine : MonoBehaviour {
 	}
 
 	void Update() {
-		if (GameData.State == GameData.GameState.Game && myRenderer.enabled) {			
+		if (GameData.State == GameData.GameState.Running && myRenderer.enabled) {			
 			float dist = Vector3.Distance(myTransform.position, Destination);
 			
 			if (dist <= velocity * Acceleration * Time.deltaTime) {

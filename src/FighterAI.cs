@@ -46,7 +46,7 @@ public class FighterAI : MonoBehaviour {
 	}
 	
 	void Update() {
-		if (GameData.State == GameData.GameState.Game && myRenderer.enabled) {
+		if (GameData.State == GameData.GameState.Running && myRenderer.enabled) {
 			// laser beam resetting
 			laserBeam.SetPosition(0, laserTurret.position);
 			laserBeam.SetPosition(1, laserTurret.position);
@@ -113,7 +113,7 @@ public class FighterAI : MonoBehaviour {
 	}
 	
 	private void UpdateAI() {
-		if (GameData.State == GameData.GameState.Game && myRenderer.enabled && !myEngine.enabled) {
+		if (GameData.State == GameData.GameState.Running && myRenderer.enabled && !myEngine.enabled) {
 			if (target) {
 				if (IsValidTarget(myTransform.position, target)) {
 					if (nextTurret == NextTurret.Left) {

@@ -26,7 +26,7 @@ public class InvaderAI : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (GameData.State == GameData.GameState.Game && !engine.enabled) {
+		if (GameData.State == GameData.GameState.Running && !engine.enabled) {
 			// is in a planet?
 			if (engine.InOrbit) {
 				// planet with colony

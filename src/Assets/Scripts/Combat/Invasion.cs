@@ -24,7 +24,7 @@ public class Invasion : MonoBehaviour {
 	/// </summary>
 	private void SendShip() {
 
-		if ( GameData.State == GameData.GameState.Play) {
+		if ( GameData.State == GameData.GameState.Running) {
 			Vector3 pos = new Vector3(1f, Center.y, Center.z);
 			pos *= Radius;
 

@@ -58,7 +58,7 @@ public class Planet : MonoBehaviour {
 
 	private void Update() {
 	
-		if ( GameData.State == GameData.GameState.Play) {
+		if ( GameData.State == GameData.GameState.Running) {
 
 			if (Timer > 0f) {
 				Timer -= Time.deltaTime;

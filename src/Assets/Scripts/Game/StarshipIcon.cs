@@ -57,7 +57,7 @@ public class StarshipIcon : MonoBehaviour {
 
 	private void CheckVisibility() {
 	
-		if ( (GameData.State == GameData.GameState.Play) && myRenderer.enabled ) {
+		if ( (GameData.State == GameData.GameState.Running) && myRenderer.enabled ) {
 			if (engine.Target) {
 				Planet planet = engine.Target.GetComponent<Planet>();
 				if (planet.HasStarlanesRevealed) {
@@ -94,7 +94,7 @@ public class StarshipIcon : MonoBehaviour {
 
 	private void Update () {
 
-		if ( (GameData.State == GameData.GameState.Play) && myRenderer.enabled && myRenderer.isVisible && isVisible) {
+		if ( (GameData.State == GameData.GameState.Running) && myRenderer.enabled && myRenderer.isVisible && isVisible) {
 			float dist = Vector3.Distance(myCamera.transform.position, myTransform.position);
 			if (dist > renderDist) {
 				iconRenderer.enabled = true;
