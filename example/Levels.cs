@@ -98,8 +98,8 @@ public static class Levels {
 		main.AddComponent<AudioSource>();
 		StarSystem system = main.AddComponent<StarSystem>();
 		system.StarPrefab = star.transform;
-		system.DistanceMin = 200f;
-		system.DistanceMax = 400f;
+		system.DistanceMin = 100f;
+		system.DistanceMax = 200f;
 		system.TravelLanePrefab = lane.transform;
 		system.YellowSunMaterial = new Material { name = "Yellow Sun" };
 		system.PlanetMaterial = new Material[9];
@@ -160,8 +160,8 @@ public static class Levels {
 		Engine engine = ship.AddComponent<Engine>();
 		engine.enabled = false;
 		engine.Rotation = 2f;
-		engine.Acceleration = 20f;
-		engine.MaxVelocity = 250f;
+		engine.Acceleration = 40f;
+		engine.MaxVelocity = 400f;
 		FighterAI ai = ship.AddComponent<FighterAI>();
 		ai.EnemyTag = enemyTag;
 		ai.TargetMaxDistance = 600f;

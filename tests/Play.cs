@@ -29,6 +29,14 @@ static class Play {
 		return output.ToString();
 	}
 
+	// where the screen shows the object, as "X Y"
+	public static string At(string name) {
+		foreach (string line in Do("screen").Split('\n'))
+			if (line.StartsWith("object " + name + " at "))
+				return line.Substring(line.LastIndexOf(' ') + 1).Replace(',', ' ');
+		return null;
+	}
+
 	// a running game, Start clicked on the title
 	public static void Game(string prefs = Defaults, int seed = 1) {
 		Start(prefs, seed);
