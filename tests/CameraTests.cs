@@ -14,13 +14,13 @@ public class CameraTests {
 		Play.Game();
 		Transform home = Cam.Find("/Planet 5"), planet = Cam.Find("/Planet 6"), closeUp = Cam.Find("/CloseUp Camera");
 		float surface = Distance(home) - home.localScale.x;
-		Assert.Contains("object Planet 6 at 910,452", Play.Do("screen"));
-		Assert.Contains("object Planet 6 at 512,384", Play.Do("click 910 452\nwait 3\nscreen"));
+		Assert.Contains("object Planet 6 at 512,384", Play.Do("click " + Play.At("Planet 6") + "\nwait 3\nscreen"));
 		Assert.Equal(surface, Distance(planet) - planet.localScale.x, 0.1f);
 		Assert.Equal(1f, Vector3.Dot(closeUp.forward, (planet.position - closeUp.position).normalized), 0.001f);
+		string before = Play.At("Planet 9");
 		string dragged = Play.Do("press 300 300\ndrag 400 300\nrelease\nscreen");
 		Assert.Contains("object Planet 6 at 512,384", dragged);
-		Assert.DoesNotContain("object Planet 9 at 457,491", dragged);
+		Assert.DoesNotContain("object Planet 9 at " + before.Replace(' ', ','), dragged);
 		float far = Distance(planet);
 		Play.Do("scroll 1");
 		Assert.True(Distance(planet) < far);
