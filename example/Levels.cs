@@ -159,7 +159,7 @@ public static class Levels {
 		ship.AddComponent<AudioFader>().Step = 1f;
 		Engine engine = ship.AddComponent<Engine>();
 		engine.enabled = false;
-		engine.Rotation = 2f;
+		engine.Rotation = 10f;
 		engine.Acceleration = 40f;
 		engine.MaxVelocity = 400f;
 		FighterAI ai = ship.AddComponent<FighterAI>();
