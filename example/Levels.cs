@@ -62,7 +62,9 @@ public static class Levels {
 		Light explosionLight = explosion.AddComponent<Light>();
 		explosionLight.range = 0f;
 		explosion.AddComponent<Explosion>().Velocity = 100f;
-		explosion.AddComponent<AudioSource>().clip = new AudioClip { name = "Explosion", length = 3f };
+		AudioSource boom = explosion.AddComponent<AudioSource>();
+		boom.clip = new AudioClip { name = "Explosion", length = 3f };
+		boom.playOnAwake = true;
 		Player.Prefab(explosion);
 
 		GameObject fighter = Ship("Fighter", "Bomber", 100f, missile, explosionLight, icon, active, inactive);
@@ -178,7 +180,8 @@ public static class Levels {
 		shipIcon.IconMaterialActive = active;
 		shipIcon.IconMaterialInactive = inactive;
 
-		GameObject laser = Child("LaserTurret", ship, new Vector3(0f, 0.5f, 0f));
+		// inside the hull, so that the ship's own collider does not block the beam
+		GameObject laser = Child("LaserTurret", ship, new Vector3(0f, 0.25f, 0f));
 		laser.AddComponent<AudioSource>().clip = new AudioClip { name = "Laser" };
 		laser.AddComponent<AudioFader>().Step = 1f;
 		Child("Laser Beam", laser, Vector3.zero).AddComponent<LineRenderer>().enabled = false;

@@ -105,6 +105,7 @@ namespace UnityEngine {
 	public class AudioSource : Behaviour {
 		private float sourceVolume = 1f;
 		public AudioClip clip;
+		public bool playOnAwake;
 
 		public float volume { get { return sourceVolume; } set { sourceVolume = Mathf.Clamp01(value); } }
 

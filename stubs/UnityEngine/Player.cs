@@ -187,6 +187,10 @@ namespace UnityEngine {
 				b.awoken = true;
 				b.Call("Awake");
 			}
+			// a source set to play on awake plays its clip
+			AudioSource a = c as AudioSource;
+			if (a && a.playOnAwake && a.clip)
+				a.PlayOneShot(a.clip);
 		}
 
 		internal static void Register(GameObject go) {
