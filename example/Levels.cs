@@ -178,7 +178,8 @@ public static class Levels {
 		shipIcon.IconMaterialActive = active;
 		shipIcon.IconMaterialInactive = inactive;
 
-		GameObject laser = Child("LaserTurret", ship, new Vector3(0f, 0.5f, 0f));
+		// inside the hull, so that the ship's own collider does not block the beam
+		GameObject laser = Child("LaserTurret", ship, new Vector3(0f, 0.25f, 0f));
 		laser.AddComponent<AudioSource>().clip = new AudioClip { name = "Laser" };
 		laser.AddComponent<AudioFader>().Step = 1f;
 		Child("Laser Beam", laser, Vector3.zero).AddComponent<LineRenderer>().enabled = false;
