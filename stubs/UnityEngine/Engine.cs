@@ -98,7 +98,6 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Vector3 point;
 		public Vector3 normal;
-		public float distance;
 		public Collider collider;
 		public Transform transform { get { return collider ? collider.transform : null; } }
 	}
@@ -143,7 +142,6 @@ namespace UnityEngine {
 				maxDistance = t;
 				hitInfo.normal = (origin + dir * t - center).normalized;
 				hitInfo.point = center + hitInfo.normal * c.radius;
-				hitInfo.distance = t;
 				hitInfo.collider = c;
 			}
 			return hitInfo.collider;
