@@ -124,8 +124,12 @@ public class FighterAI : MonoBehaviour {
 						nextTurret = NextTurret.Left;
 					}
 				}
-				else if (myTransform.tag == "Fighter" && myEngine.InOrbit)
-					myEngine.SetTarget(myEngine.InOrbit.transform, myEngine.InOrbit.OrbitDistance, target, TargetMaxDistance);
+				else {
+					if (myTransform.tag == "Fighter" && myEngine.InOrbit)
+						myEngine.SetTarget(myEngine.InOrbit.transform, myEngine.InOrbit.OrbitDistance, target, TargetMaxDistance);
+					// search a new enemy next time
+					target = null;
+				}
 			}
 			else if (myTransform.tag == "Fighter")
 				CheckTarget();

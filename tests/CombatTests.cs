@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -43,6 +44,15 @@ public class CombatTests {
 		Assert.InRange(home.Colonized, 90f, 99f);
 		Assert.True(home.Timer > 0f);
 		Assert.Equal(Color.grey, home.transform.Find("Label").guiText.material.color);
+
+		// a system centred off the origin: the next bomber arrives at its edge too
+		Invasion invasion = Camera.main.GetComponent<Invasion>();
+		invasion.Center = new Vector3(500f, 200f, 300f);
+		int sent = GameData.Bomber;
+		for (int i = 0; i < 1000 && GameData.Bomber == sent; i++)
+			Play.Do("wait 0.02");
+		GameObject next = GameObject.FindGameObjectsWithTag("Bomber").First(b => b.name == "Bomber " + GameData.Bomber);
+		Assert.InRange(Vector3.Distance(next.transform.position, invasion.Center), system.Radius - 20f, system.Radius + 1f);
 	}
 
 	[Fact]
@@ -62,6 +72,23 @@ public class CombatTests {
 		Assert.True(bomber);
 		Assert.DoesNotContain("object Bomber 1", Play.Do("wait 3.6\nscreen"));
 		Assert.False(bomber);
+	}
+
+	[Fact]
+	public void FightersSentAwayFromTheirTargetTakeANewOne() {
+		Start();
+		GameObject bomber = Bombing();
+		Planet far = Camera.main.GetComponent<StarSystem>().Planets.Where(p => Play.At(p.name) != null).OrderBy(p => Vector3.Distance(p.transform.position, home.transform.position)).First(p => Vector3.Distance(p.transform.position, home.transform.position) > 800f);
+		fighters = GameObject.FindGameObjectsWithTag("Fighter");
+		FleetTests.Select(fighters.Select(f => f.name).ToArray());
+		FleetTests.Send(far);
+		for (int i = 0; i < 100 && fighters.Any(f => f.GetComponent<Engine>().enabled); i++)
+			Play.Do("wait 1");
+		Play.Do("wait 2.1");
+		// the bomber at home is alive but out of range: they take the one in their new orbit
+		Assert.True(bomber);
+		Assert.DoesNotContain(fighters, f => f.GetComponent<FighterAI>().Target == bomber.transform);
+		Assert.Contains(fighters, f => f.GetComponent<FighterAI>().Target && f.GetComponent<FighterAI>().Target.GetComponent<Engine>().InOrbit == far);
 	}
 
 	[Fact]

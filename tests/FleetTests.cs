@@ -10,14 +10,14 @@ public class FleetTests {
 	static int[] Pixel(string name) { return Play.At(name).Split(' ').Select(int.Parse).ToArray(); }
 
 	// Ctrl-drag a rectangle around the named fighters
-	static string Select(params string[] names) {
+	internal static string Select(params string[] names) {
 		int[][] p = names.Select(Pixel).ToArray();
 		return Play.Do("hold LeftControl\npress " + (p.Min(q => q[0]) - 5) + " " + (p.Min(q => q[1]) - 5)
 			+ "\ndrag " + (p.Max(q => q[0]) + 5) + " " + (p.Max(q => q[1]) + 5) + "\nrelease\nfree LeftControl\nscreen");
 	}
 
 	// Ctrl-click a planet
-	static string Send(Planet planet) {
+	internal static string Send(Planet planet) {
 		return Play.Do("hold LeftControl\nclick " + Play.At(planet.name) + "\nfree LeftControl\nscreen");
 	}
 

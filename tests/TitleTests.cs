@@ -49,6 +49,16 @@ public class TitleTests {
 		Assert.Contains("text \"Sprache\"", Play.Do("screen"));
 		Click(0);
 		Assert.Contains("text \"Optionen\"", Play.Do("screen"));
+
+		// a saved Korean language: the Korean font goes with it
+		Play.Start(Play.Defaults.Replace("lang=0", "lang=20"));
+		Play.Do("wait 3");
+		Click(0);
+		TitleScreenController title = Camera.main.GetComponent<TitleScreenController>();
+		Assert.Same(title.KoreanFont, title.Options[2].font);
+		Click(2);
+		Assert.Contains("text \"English\"", Play.Do("screen"));
+		Assert.All(title.Options, o => Assert.NotSame(title.KoreanFont, o.font));
 	}
 
 	[Fact]

@@ -95,6 +95,7 @@ public class TitleScreenController : MonoBehaviour {
 								} else {
 									GameData.Language = GameData.GameLanguage.German;
 								}
+								SwitchFont();
 								OnOptionChange(Option.Main);
 							} else if (text == GameText.strMusicVolume) {
 								GameData.MusicVolume++;
@@ -285,6 +286,10 @@ public class TitleScreenController : MonoBehaviour {
 				Options[i].font = KoreanFont;
 			}
 		} else {
+			// no Korean font left from a previous language
+			for (int i = 0; i < Options.Length; i++) {
+				Options[i].font = Values[i].font;
+			}
 			if (Screen.width < 800) {
 				StartButton.font = FontNormal;
 				for (int i = 0; i < Options.Length; i++) {
@@ -293,7 +298,8 @@ public class TitleScreenController : MonoBehaviour {
 				}
 			}
 			
-			if (Screen.width >= 2048) {
+			// once: the offsets are doubled with the big fonts
+			if (Screen.width >= 2048 && StartButton.font != FontVeryBig) {
 				StartButton.font = FontVeryBig;
 				VersionString.font = FontSmall;
 				for (int i = 0; i < Options.Length; i++) {

@@ -25,8 +25,8 @@ public class Invasion : MonoBehaviour {
 	private void SendShip() {
 
 		if ( GameData.State == GameData.GameState.Running) {
-			Vector3 pos = new Vector3(1f, Center.y, Center.z);
-			pos *= Radius;
+			Vector3 pos = new Vector3(1f, 0f, 0f);
+			pos = Center + pos * Radius;
 
 			Transform enemy = Instantiate(BomberPrefab, pos, Quaternion.identity) as Transform;
 			
