@@ -95,7 +95,7 @@ public class StarSystem : MonoBehaviour {
 			Vector3 pos = new Vector3(1f, 0f, 0f);
 			pos *= radius;
 			radius += scale * StarPrefab.localScale.x + Random.Range(DistanceMin, DistanceMax);
-			planet.transform.position = pos;
+			planet.transform.position = star.transform.position + pos;
 
 			// Vertical offset is set so that orbits are not at the same place
 			float vertOff = Random.Range(-5f, 5f);
