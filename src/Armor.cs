@@ -17,8 +17,8 @@ public class Armor : MonoBehaviour {
 	private void Explode() {
 		collider.enabled = false;
 		renderer.enabled = false;
-		Light ExplosionInstance = Instantiate(ExplosionPrefab, transform.position, transform.rotation) as Light;
-		ExplosionInstance.GetComponent<Explosion>().Range = renderer.bounds.size.magnitude * 3;
+		Light explosion = Instantiate(ExplosionPrefab, transform.position, transform.rotation) as Light;
+		explosion.GetComponent<Explosion>().Range = renderer.bounds.size.magnitude * 3;
 		
 		if (tag == "Bomber")
 			GameData.BomberDestroyed++;

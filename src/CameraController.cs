@@ -29,12 +29,11 @@ public class CameraController : MonoBehaviour {
 			float dpi = Screen.dpi;
 			if (dpi <= 0)
 				dpi = 160;
-			Vector2 v = new Vector2(Screen.width, Screen.height);
-			float v2 = v.magnitude;
-			float mob = 160f / dpi / v2;
+			float diagonal = new Vector2(Screen.width, Screen.height).magnitude;
+			float scale = 160f / dpi / diagonal;
 			
-			RotateSpeed = RotateSpeedMobile * mob;
-			ZoomSpeed = ZoomSpeedMobile * mob;
+			RotateSpeed = RotateSpeedMobile * scale;
+			ZoomSpeed = ZoomSpeedMobile * scale;
 		}
 		
 		myTransform = transform;

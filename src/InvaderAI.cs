@@ -81,7 +81,7 @@ public class InvaderAI : MonoBehaviour {
 		return GetNearestPlanet(0, null);
 	}
 	
-	private Planet GetNearestPlanet(float farerThanDist, Planet planetToAvoid) {
+	private Planet GetNearestPlanet(float fartherThanDist, Planet planetToAvoid) {
 		// get nearest planet
 		float closestDist = float.PositiveInfinity;
 		int selectedPlanet = 0;
@@ -90,7 +90,7 @@ public class InvaderAI : MonoBehaviour {
 			float d = Vector3.Distance(myTransform.position, planets[i].transform.position);
 			// ignore previous planet (the one with the enemy)
 			if (planetToAvoid == null || planets[i] != planetToAvoid)
-				if (d < closestDist && d > farerThanDist) {
+				if (d < closestDist && d > fartherThanDist) {
 					closestDist = d;
 					selectedPlanet = i;
 				}

@@ -126,8 +126,8 @@ public class UIController : MonoBehaviour
 		
 		starSystem = GetComponent<StarSystem>();
 		
-		Planet f = starSystem.Homeworld;
-		myTransform.position = f.transform.position;
+		Planet homeworld = starSystem.Homeworld;
+		myTransform.position = homeworld.transform.position;
 		myTransform.LookAt(starSystem.Center);
 		myTransform.Translate(myTransform.forward * -3000, Space.World);
 		
@@ -264,12 +264,12 @@ public class UIController : MonoBehaviour
 	// start next game with default values
 	public void InitializeHomeworld()
 	{
-		Planet homeMundo = starSystem.Homeworld;
-		homeMundo.Colonize();
+		Planet homeworld = starSystem.Homeworld;
+		homeworld.Colonize();
 		
-		homeMundo.Colonized = 100;
+		homeworld.Colonized = 100;
 		for (int i = 0; i < 3; i++)
-			homeMundo.AddShip();
+			homeworld.AddShip();
 	}
 	
 	private void CheckDefeat()
@@ -299,9 +299,9 @@ public class UIController : MonoBehaviour
 		
 		InitializeHomeworld();
 		
-		CloseUpCameraController CUCC = CloseUpCamera.GetComponent<CloseUpCameraController>();
-		CUCC.InitializeCamera();
-		CUCC.SetTarget(starSystem.Homeworld.transform);
+		CloseUpCameraController closeUpController = CloseUpCamera.GetComponent<CloseUpCameraController>();
+		closeUpController.InitializeCamera();
+		closeUpController.SetTarget(starSystem.Homeworld.transform);
 		
 		GetComponent<Invasion>().StartInvasion(GameData.InvasionInterval);
 	}

@@ -101,9 +101,9 @@ public class Planet : MonoBehaviour {
 	public void AddShip() {
 		
 		// Stabilizes the ship into orbit and sets the pattern of flying around the planet
-		Vector3 scale = UnityEngine.Random.onUnitSphere * (myTransform.localScale.x + ORBIT_DISTANCE);
-		scale += myTransform.position;
-		Transform spawn = Instantiate(StarshipPrefab, scale, Quaternion.identity) as Transform;
+		Vector3 pos = Random.onUnitSphere * OrbitDistance;
+		pos += myTransform.position;
+		Transform spawn = Instantiate(StarshipPrefab, pos, Quaternion.identity) as Transform;
 
 		GameData.FighterBuilt++;
 		spawn.name = "Starship " + GameData.FighterBuilt;
