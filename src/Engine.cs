@@ -106,14 +106,13 @@ public class Engine : MonoBehaviour {
 		}
 	}
 	
-	public bool SetTarget(Transform t, float distance, Transform t2 = null, float d2 = 0) {
+	public bool SetTarget(Transform t, float distance, Transform seek = null, float seekDistance = 0) {
 		Target = t;
 		// if seek, redefine destination if it's too far away from seekTarget
-		seekTarget = t2;
-		seekDist = d2;
-		Vector3 dest = myTransform.position; 
-		dest = t.position + Random.onUnitSphere * distance;
-		if (seekTarget && Vector3.Distance(dest, seekTarget.position) > d2)
+		seekTarget = seek;
+		seekDist = seekDistance;
+		Vector3 dest = t.position + Random.onUnitSphere * distance;
+		if (seekTarget && Vector3.Distance(dest, seekTarget.position) > seekDistance)
 			return false;
 		
 		Destination = dest;
@@ -122,9 +121,7 @@ public class Engine : MonoBehaviour {
 		// check for starlane to increase orbit to planet velocity
 		if (t.tag == "Planet" && InOrbit) {
 			int from = InOrbit.Index;
-			int to = -1;
-			Planet targetPlanet = t.GetComponent<Planet>();
-			to = targetPlanet.Index;
+			int to = t.GetComponent<Planet>().Index;
 			if (to >= 0) { // planet?
 				StarSystem starSystem = Camera.main.GetComponent<StarSystem>();
 				if (starSystem.HasStarlane(from, to))

@@ -33,7 +33,7 @@ public class TitleScreenController : MonoBehaviour {
 		
 		// Scale the title logo down for smaller resolutions
 		if (Screen.width < 2048) {
-			float ratio = (float)Screen.width / 2048f;
+			float ratio = Screen.width / 2048f;
 			Rect r = TitleTexture.pixelInset;
 			r.width *= ratio;
 			r.height *= ratio;
@@ -102,9 +102,8 @@ public class TitleScreenController : MonoBehaviour {
 								if (GameData.MusicVolume > GameData.MaxMusicVolume) {
 									GameData.MusicVolume = GameData.MinMusicVolume;
 								}
-								TitleScreenController script = GetComponent<TitleScreenController>();
-								camera.audio.volume = script.InitialAudioVolume * GameData.MusicVolume * 0.1f;
-								camera.GetComponent<AudioFader>().MaxVolume = camera.audio.volume;
+								camera.audio.volume = InitialAudioVolume * GameData.MusicVolume * 0.1f;
+								audioFader.MaxVolume = camera.audio.volume;
 								
 								Values[i].text = GameData.MusicVolume.ToString();
 							} else if (text == GameText.strSFXVolume) {
