@@ -11,7 +11,7 @@ public class GameData : MonoBehaviour
 		Hard = 7
 	}
 	
-	public static float InvasionInterval = 10;	// default for NORMAL mode
+	public static float InvasionInterval = (int)Difficulty.Normal;	// default for NORMAL mode
 	
 	public static readonly int MinDuration = 5;		// minutes
 	public static readonly int MaxDuration = 15;
@@ -92,10 +92,10 @@ public class GameData : MonoBehaviour
 		ModifierButtonPos = PlayerPrefs.GetInt(modifierButtonKey, ModifierButtonPos);
 
 		InvasionInterval = PlayerPrefs.GetFloat(invasionIntervalKey, InvasionInterval);
-		if (InvasionInterval < 10)
-			InvasionInterval = 7; // Hard
-		else if (InvasionInterval > 10)
-			InvasionInterval = 15; // Easy
+		if (InvasionInterval < (int)Difficulty.Normal)
+			InvasionInterval = (int)Difficulty.Hard;
+		else if (InvasionInterval > (int)Difficulty.Normal)
+			InvasionInterval = (int)Difficulty.Easy;
 		
 		PlayTime = PlayerPrefs.GetInt(playTimeKey, PlayTime);
 		if (PlayTime <= MinDuration)

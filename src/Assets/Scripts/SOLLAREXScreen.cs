@@ -33,6 +33,6 @@ public class SOLLAREXScreen : MonoBehaviour {
 	}
 	
 	void Launch () {
-		Application.LoadLevel(1);
+		Application.LoadLevel((int)GameData.Level.Title);
 	}
 }

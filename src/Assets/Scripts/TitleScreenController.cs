@@ -119,14 +119,14 @@ public class TitleScreenController : MonoBehaviour {
 								GameData.PlayTime = ((GameData.PlayTime += GameData.StepDuration) <= GameData.MaxDuration ? GameData.PlayTime : GameData.MinDuration);
 								Values[i].text = GameData.PlayTime + GameText.strMin;
 							} else if (text == GameText.strDifficulty && !GameData.Demo) {
-								if (GameData.InvasionInterval == 7) {
-									GameData.InvasionInterval = 15;
+								if (GameData.InvasionInterval == (int)GameData.Difficulty.Hard) {
+									GameData.InvasionInterval = (int)GameData.Difficulty.Easy;
 									Values[i].text = GameText.strEasy;
-								} else if (GameData.InvasionInterval == 10) {
-									GameData.InvasionInterval = 7;
+								} else if (GameData.InvasionInterval == (int)GameData.Difficulty.Normal) {
+									GameData.InvasionInterval = (int)GameData.Difficulty.Hard;
 									Values[i].text = GameText.strHard;
 								} else {
-									GameData.InvasionInterval = 10;
+									GameData.InvasionInterval = (int)GameData.Difficulty.Normal;
 									Values[i].text = GameText.strNormal;
 								}
 							} else if (text == GameText.strModifierButton) {
@@ -247,9 +247,9 @@ public class TitleScreenController : MonoBehaviour {
 	
 	string Difficulty {
 		get {
-			if (GameData.InvasionInterval == 15) {
+			if (GameData.InvasionInterval == (int)GameData.Difficulty.Easy) {
 				return GameText.strEasy;
-			} else if (GameData.InvasionInterval == 10) {
+			} else if (GameData.InvasionInterval == (int)GameData.Difficulty.Normal) {
 				return GameText.strNormal;
 			} else {
 				return GameText.strHard;
@@ -276,7 +276,7 @@ public class TitleScreenController : MonoBehaviour {
 		GameData.FighterDestroyed = 0;
 		GameData.Bomber = 0;
 		GameData.BomberDestroyed = 0;
-		Application.LoadLevel(2);
+		Application.LoadLevel((int)GameData.Level.Game);
 	}
 	
 	void SwitchFont() {

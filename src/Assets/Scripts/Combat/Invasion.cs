@@ -25,8 +25,7 @@ public class Invasion : MonoBehaviour {
 	private void SendShip() {
 
 		if ( GameData.State == GameData.GameState.Running) {
-			Vector3 pos = new Vector3(1f, 0f, 0f);
-			pos = Center + pos * Radius;
+			Vector3 pos = Center + Vector3.right * Radius;
 
 			Transform enemy = Instantiate(BomberPrefab, pos, Quaternion.identity) as Transform;
 			

@@ -92,8 +92,7 @@ public class StarSystem : MonoBehaviour {
 			planet.Active = true;
 
 			// make sure the orbit doesn't collide with the next planet (otherwise sphere casting won't work)
-			Vector3 pos = new Vector3(1f, 0f, 0f);
-			pos *= radius;
+			Vector3 pos = Vector3.right * radius;
 			radius += scale * StarPrefab.localScale.x + Random.Range(DistanceMin, DistanceMax);
 			planet.transform.position = star.transform.position + pos;
 
@@ -138,7 +137,7 @@ public class StarSystem : MonoBehaviour {
 				nBlue++;
 
 				// set the homeworld
-				if (GameData.InvasionInterval != 7f  &&  nBlue == blueInd) {
+				if (GameData.InvasionInterval != (int)GameData.Difficulty.Hard  &&  nBlue == blueInd) {
 					homeworld = planet;
 				}
 
@@ -157,7 +156,7 @@ public class StarSystem : MonoBehaviour {
 				nGrey++;
 
 				// set the homeworld
-				if (GameData.InvasionInterval == 7f  &&  nGrey == 1) {
+				if (GameData.InvasionInterval == (int)GameData.Difficulty.Hard  &&  nGrey == 1) {
 					homeworld = planet;
 				}
 			}
